@@ -1,0 +1,9 @@
+// Stand-in for Unity's AudioRolloffMode.
+namespace UnityEngine
+{
+    public enum AudioRolloffMode
+    {
+        Logarithmic,
+        Linear
+    }
+}

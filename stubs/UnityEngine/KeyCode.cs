@@ -1,0 +1,9 @@
+// Stand-in for Unity's KeyCode (the keys the game reads).
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        Escape = 27,
+        Menu = 319
+    }
+}

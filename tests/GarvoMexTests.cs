@@ -1,0 +1,41 @@
+using System.Text;
+using GarvoMex;
+using Xunit;
+
+public class GarvoMexTests
+{
+    private const string Xml =
+        "<language id=\"de\"><characterset>äöü</characterset>" +
+        "<menu><start>Start</start><quit>Beenden</quit></menu>" +
+        "<game><day>Tag</day></game></language>";
+
+    [Fact]
+    public void LoadsGroupsAndAnswersGroupDotEntryKeys()
+    {
+        ILocaManager loca = ILocaManager.Instance();
+        Assert.True(loca.LoadFromText(Encoding.UTF8.GetBytes(Xml)));
+
+        Assert.Equal("Start", loca["menu.start"]);
+        Assert.Equal("Tag", loca["game.day"]);
+        Assert.Equal("Beenden", loca["menu.quit.extra"]);
+        Assert.Null(loca["menu"]);
+        Assert.Null(loca["menu.missing"]);
+        Assert.Null(loca["other.start"]);
+        // the characterset is text of its own, not a group
+        Assert.Null(loca["characterset.a"]);
+    }
+
+    [Fact]
+    public void ANewLoadReplacesTheOldTextsAndAWrongRootLoadsNothing()
+    {
+        ILocaManager loca = ILocaManager.Instance();
+        loca.LoadFromText(Encoding.UTF8.GetBytes(Xml));
+
+        Assert.True(loca.LoadFromText(Encoding.UTF8.GetBytes("<language id=\"en\"><menu><start>Play</start></menu></language>")));
+        Assert.Equal("Play", loca["menu.start"]);
+        Assert.Null(loca["game.day"]);
+
+        Assert.False(loca.LoadFromText(Encoding.UTF8.GetBytes("<texts><menu><start>x</start></menu></texts>")));
+        Assert.Null(loca["menu.start"]);
+    }
+}
