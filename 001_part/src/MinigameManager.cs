@@ -22,8 +22,8 @@ public class MinigameManager : MonoBehaviour
     /// Which arguments matter depends on the type: PlayOutdoor uses item and area, Stroke uses
     /// animal and item, and Inspection uses only the animal. The rest may be null.
     /// </summary>
-    public static void StartGame(MinigameType _type, Animal _animal, Item _item,
-        OutdoorArea _area)
+    public static void StartGame(MinigameType _type, Animal _animal, Item _item = null,
+        OutdoorArea _area = null)
     {
         // we can only run one game at a time
         if (activeGame != null)

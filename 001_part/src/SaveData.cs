@@ -43,7 +43,7 @@ public class SaveData : ISaveGame
     public int maxAnimalId = 0;
     public int questId = 0;
     public float nextQuestDelay = -1;
-    public QuestState questState = QuestState.Inactive;
+    public QuestState questState = QuestState.None;
     public bool questScheduled = false;
 
     // achievements

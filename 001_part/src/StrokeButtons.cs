@@ -52,7 +52,7 @@ public class StrokeButtons : MonoBehaviour {
     }
 
     /// <summary>
-    /// With an item, stroking requires a brush for this animal type in Normal state. Otherwise the
+    /// With an item, stroking requires a brush for this animal type in the inventory. Otherwise the
     /// player is told and no game starts.
     /// </summary>
     public static void StartMinigame(bool _useItem)
@@ -64,9 +64,9 @@ public class StrokeButtons : MonoBehaviour {
             // The first inventory item matching both the animal type and the StrokeBrush target is
             // used.
             item = FindItem(animal);
-            if (item == null || item.GetItemState() != ItemState.Normal)
+            if (item == null || item.GetItemState() != ItemState.InventoryItem)
             {
-                // Notify the user that they don't have a brush, or that the brush is dirty
+                // Notify the user that they don't have a brush at hand
                 var missingBrushMsg = LocaManager.GetString("MISSING_BRUSH");
                 Game.GetMenuController().Notify(missingBrushMsg);
                 return;

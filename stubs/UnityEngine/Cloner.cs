@@ -86,7 +86,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo field)
         {
-            return !field.IsInitOnly && !field.IsNotSerialized
+            return !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false)
                 && (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
                 && IsSerializedType(field.FieldType);
         }

@@ -20,6 +20,11 @@ namespace UnityEngine
             return Math.Max(a, b);
         }
 
+        public static float Min(float a, float b)
+        {
+            return Math.Min(a, b);
+        }
+
         public static int FloorToInt(float f)
         {
             return (int)Math.Floor(f);

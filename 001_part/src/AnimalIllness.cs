@@ -1,0 +1,5 @@
+public enum AnimalIllness {
+	Nothing,
+	Healthy,
+	Healed
+}

@@ -1,0 +1,7 @@
+public enum DropZoneType {
+	Unknown,
+	Inventory,
+	Shelf,
+	World,
+	Custom
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that asks FocusManager for the finger's focus.
+/// </summary>
+public interface IFocusHandler {
+	void OnGetFocus();
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// A save that SaveGameManager writes and reads.
+/// </summary>
+public interface ISaveGame {
+}

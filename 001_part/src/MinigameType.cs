@@ -1,0 +1,6 @@
+public enum MinigameType {
+	Inspection,
+	NpcMatching,
+	PlayOutdoor,
+	Stroke
+}

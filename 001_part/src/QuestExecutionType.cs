@@ -1,0 +1,5 @@
+public enum QuestExecutionType {
+	OnQuestStart,
+	OnQuestFinished,
+	OnEveryDayEnd
+}

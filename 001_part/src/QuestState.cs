@@ -1,0 +1,6 @@
+public enum QuestState {
+	None,
+	Starting,
+	InProgress,
+	Finished
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An image of the UI.
+/// </summary>
+public class UITexture : MonoBehaviour {
+	public Texture2D texture;
+}
