@@ -1,8 +1,15 @@
+using System;
+using System.IO;
 using System.Text;
 using GarvoMex;
 using Xunit;
 
-public class GarvoMexTests
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The library is one shared instance, so each test puts the game's texts back afterwards.
+/// </summary>
+public class GarvoMexTests : IDisposable
 {
     private const string Xml =
         "<language id=\"de\"><characterset>äöü</characterset>" +
@@ -37,5 +44,21 @@ public class GarvoMexTests
 
         Assert.False(loca.LoadFromText(Encoding.UTF8.GetBytes("<texts><menu><start>x</start></menu></texts>")));
         Assert.Null(loca["menu.start"]);
+    }
+
+    [Fact]
+    public void TheGameReadsItsTextsThroughTheLibrary()
+    {
+        Assert.Equal("Age", LocaManager.GetString("PROPS_AGE"));
+        Assert.Equal("Age", ILocaManager.Instance()["game.PROPS_AGE"]);
+        Assert.True(LocaManager.Exists("Q0_HINT"));
+        Assert.False(LocaManager.Exists("NO_SUCH_TEXT"));
+        Assert.Equal("NO_SUCH_TEXT", LocaManager.GetString("NO_SUCH_TEXT"));
+        Assert.Null(LocaManager.GetString(null));
+    }
+
+    public void Dispose()
+    {
+        ILocaManager.Instance().LoadFromText(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "texts.xml")));
     }
 }
