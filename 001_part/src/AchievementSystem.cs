@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public abstract class AchievementSystem : MonoBehaviour {
 
-	public float checkSeconds = 1f;
+	public float checkSeconds = 5f;
 
 	[NonSerialized]
 	public Achievement[] achievements;
@@ -23,7 +23,7 @@ public abstract class AchievementSystem : MonoBehaviour {
 	}
 
 	public void Update() {
-		sinceCheck += Time.unscaledDeltaTime;
+		sinceCheck += Time.deltaTime;
 		if (sinceCheck >= checkSeconds) {
 			sinceCheck = 0f;
 			UpdateAchievements();

@@ -44,6 +44,27 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Ends every object of the scene (with OnDisable and OnDestroy) and forgets the registered
+        /// resources, so that a new scene can be built.
+        /// </summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+            objects.Clear();
+            destroyQueue.Clear();
+            coroutines.Clear();
+            Resources.assets.Clear();
+            Time.timeScale = 1f;
+            quitRequested = false;
+        }
+
+        /// <summary>
         /// Makes a hierarchy an asset that Resources.Load finds under the path; it leaves the scene.
         /// </summary>
         public static void RegisterResource(string path, Object asset)

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Plays the host's part: starts the scene, runs frames, turns commands into finger input and keys,
+/// and prints what the screen shows (the renderer's part).
+/// </summary>
+public static class Host
+{
+    public const float FrameSeconds = 1f / 30f;
+
+    public static void Start()
+    {
+        Engine.SetScreenSize(1024, 768);
+        SceneBuilder.Build();
+        Frames(2);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Engine.Frame(FrameSeconds);
+        }
+    }
+
+    public static void Wait(float seconds)
+    {
+        Frames((int)Math.Round(seconds / FrameSeconds));
+    }
+
+    /// <summary>
+    /// A UI element at the centre of its rectangle, a world object at the screen point of its
+    /// collider's front.
+    /// </summary>
+    public static Vector2 ScreenPoint(GameObject go)
+    {
+        GUITexture gui = go.GetComponent<GUITexture>();
+        if (gui != null)
+        {
+            return gui.pixelInset.center;
+        }
+        BoxCollider box = go.GetComponent<BoxCollider>();
+        Vector3 world = box != null ? go.transform.position + box.center : go.transform.position;
+        return Camera.main.WorldToScreenPoint(world);
+    }
+
+    /// <summary>
+    /// Runs a frame first, so that what the last command opened is laid out.
+    /// </summary>
+    private static GameObject Named(string name)
+    {
+        Frames(1);
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            Console.WriteLine("no active object named " + name);
+        }
+        return go;
+    }
+
+    public static bool Click(string name)
+    {
+        GameObject go = Named(name);
+        if (go != null)
+        {
+            Tap(ScreenPoint(go));
+        }
+        return go != null;
+    }
+
+    public static void Tap(Vector2 point)
+    {
+        Engine.SetMousePosition(point);
+        Frames(1);
+        FingerGestures.RaiseFingerDown(point);
+        Frames(1);
+        FingerGestures.RaiseFingerUp(point, 0.1f);
+        Frames(1);
+    }
+
+    public static bool Drag(string name, string targetName)
+    {
+        GameObject go = Named(name);
+        GameObject target = Named(targetName);
+        if (go == null || target == null)
+        {
+            return false;
+        }
+        Vector2 from = ScreenPoint(go);
+        Vector2 to = ScreenPoint(target);
+        Engine.SetMousePosition(from);
+        Frames(1);
+        FingerGestures.RaiseFingerDown(from);
+        Frames(1);
+        FingerGestures.RaiseDragBegin(from, from);
+        Vector2 last = from;
+        for (int i = 1; i <= 6; i++)
+        {
+            Vector2 point = Vector2.Lerp(from, to, i / 6f);
+            Engine.SetMousePosition(point);
+            Frames(1);
+            FingerGestures.RaiseDragMove(point, point - last);
+            last = point;
+        }
+        Frames(1);
+        FingerGestures.RaiseDragEnd(to);
+        Frames(1);
+        FingerGestures.RaiseFingerUp(to, 1f);
+        Frames(1);
+        return true;
+    }
+
+    /// <summary>
+    /// Moves a finger back and forth across the object, 200 pixels a move.
+    /// </summary>
+    public static bool Stroke(string name, int moves)
+    {
+        GameObject go = Named(name);
+        if (go == null)
+        {
+            return false;
+        }
+        Vector2 center = ScreenPoint(go);
+        Vector2 last = center + new Vector2(-100, 0);
+        Engine.SetMousePosition(last);
+        Frames(1);
+        FingerGestures.RaiseFingerDown(last);
+        Frames(1);
+        FingerGestures.RaiseDragBegin(last, last);
+        Frames(1);
+        for (int i = 0; i < moves; i++)
+        {
+            Vector2 point = center + new Vector2(i % 2 == 0 ? 100 : -100, 0);
+            Engine.SetMousePosition(point);
+            Frames(1);
+            FingerGestures.RaiseDragMove(point, point - last);
+            last = point;
+        }
+        FingerGestures.RaiseDragEnd(last);
+        Frames(1);
+        FingerGestures.RaiseFingerUp(last, 1f);
+        Frames(1);
+        return true;
+    }
+
+    public static bool Type(string name, string text)
+    {
+        GameObject go = Named(name);
+        UITextField field = go != null ? go.GetComponent<UITextField>() : null;
+        if (field != null)
+        {
+            field.SetText(text);
+        }
+        return field != null;
+    }
+
+    public static void Key(KeyCode key)
+    {
+        Engine.PressKey(key);
+        Frames(1);
+    }
+
+    public static void Pause(bool paused)
+    {
+        Engine.Pause(paused);
+        Frames(1);
+    }
+
+    /// <summary>
+    /// The open popup, the camera's target, every text shown and every bar shown.
+    /// </summary>
+    public static string Screen()
+    {
+        StringBuilder screen = new StringBuilder();
+        Popup popup = Game.GetMenuController().GetPopup();
+        screen.AppendLine("popup: " + (popup != null ? popup.type.ToString() : "none"));
+        CameraControl camera = CameraControl.GetInstance();
+        screen.AppendLine("camera: " + camera.currentTarget.name + (camera.IsFading() ? " -> " + camera.nextTarget.name : string.Empty));
+        foreach (UITextField text in Visible<UITextField>())
+        {
+            if (text.enabled && text.render && !string.IsNullOrEmpty(text.text))
+            {
+                screen.AppendLine("  " + text.name + ": " + text.text.Replace("\n", "\n    "));
+            }
+        }
+        foreach (UIProgressBar bar in Visible<UIProgressBar>())
+        {
+            screen.AppendLine("  " + bar.name + ": " + Mathf.FloorToInt(bar.fill * 100f + 0.5f) + "%");
+        }
+        return screen.ToString().TrimEnd();
+    }
+
+    private static List<T> Visible<T>() where T : Component
+    {
+        List<T> found = new List<T>();
+        foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(T)))
+        {
+            found.Add((T)obj);
+        }
+        return found;
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Each test gets the example's scene anew, with its saves in a folder of its own.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "petcare-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected SceneTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
+        Engine.Reset();
+        UnityEngine.Random.InitState(7);
+        Host.Start();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        if (Directory.Exists(saveFolder))
+        {
+            Directory.Delete(saveFolder, true);
+        }
+    }
+
+    protected static void StartNewGame()
+    {
+        Host.Click("PlayButton");
+        Host.Click("Slot1");
+    }
+
+    /// <summary>
+    /// Waits for the first quest's dialog and accepts it: the dog Bello is there.
+    /// </summary>
+    protected static void StartFirstQuest()
+    {
+        StartNewGame();
+        Host.Wait(6);
+        Host.Click("ContinueButton");
+    }
+
+    protected static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<UITextField>().text;
+    }
+
+    protected static PopupType? OpenPopup()
+    {
+        Popup popup = Game.GetMenuController().GetPopup();
+        return popup != null ? popup.type : (PopupType?)null;
+    }
+}
