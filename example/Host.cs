@@ -186,6 +186,13 @@ public static class Host
                 screen.AppendLine("  " + text.name + ": " + text.text.Replace("\n", "\n    "));
             }
         }
+        foreach (Item item in Inventory.GetItems())
+        {
+            if (item.GetItemState() == ItemState.InventoryItem && item.slot != -1)
+            {
+                screen.AppendLine("  inventory slot " + item.slot + ": " + item.name);
+            }
+        }
         foreach (UIProgressBar bar in Visible<UIProgressBar>())
         {
             screen.AppendLine("  " + bar.name + ": " + Mathf.FloorToInt(bar.fill * 100f + 0.5f) + "%");

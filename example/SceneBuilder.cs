@@ -12,6 +12,7 @@ public static class SceneBuilder
 {
     private static Transform uiPopups;
     private static GameObject menuControllerObject;
+    private static EndDay endDay;
 
     public static void Build()
     {
@@ -302,9 +303,11 @@ public static class SceneBuilder
         Text("QuestMarkerText", prof.questMarker.transform, Vector2.zero, "QUEST_MARKER");
 
         GameObject cake = Obj("Cake", world.transform, new Vector3(-11.5f, -4, 0));
-        Add<EndDay>(cake);
+        endDay = Add<EndDay>(cake);
         Box(cake, new Vector3(1.5f, 1.5f, 1), Vector3.zero);
         Text("CakeText", Obj("CakeLabel", cake.transform, cake.transform.position).transform, Vector2.zero, "CAKE_LABEL");
+        // shown while playing
+        cake.SetActive(false);
 
         GameObject decorations = Obj("DecorationManager", null, Vector3.zero);
         DecorationManager decorationManager = Add<DecorationManager>(decorations);
@@ -408,7 +411,7 @@ public static class SceneBuilder
         GameObject go = Obj("DayCycle", null, Vector3.zero);
         DayCycle cycle = Add<DayCycle>(go);
         cycle.clock = GameObject.Find("Clock").GetComponent<UIClock>();
-        cycle.endDayTrigger = GameObject.Find("Cake").GetComponent<EndDay>();
+        cycle.endDayTrigger = endDay;
         BonusTime foalBonus = new BonusTime();
         foalBonus.animalType = AnimalType.Foal;
         cycle.bonusTimes = new BonusTime[] { foalBonus };

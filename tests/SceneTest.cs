@@ -47,6 +47,11 @@ public abstract class SceneTest : IDisposable
         return GameObject.Find(name).GetComponent<UITextField>().text;
     }
 
+    protected static Item ItemNamed(string name)
+    {
+        return Inventory.GetItems().Find(item => item.name == name + "Icon");
+    }
+
     protected static PopupType? OpenPopup()
     {
         Popup popup = Game.GetMenuController().GetPopup();

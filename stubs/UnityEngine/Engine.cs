@@ -14,7 +14,7 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
         private static int loading;
 
         public static bool quitRequested;
@@ -370,7 +370,7 @@ namespace UnityEngine
 
         private static MethodInfo FindMethod(Type type, string methodName, object value)
         {
-            string key = type.FullName + ":" + methodName + ":" + (value == null ? "" : value.GetType().FullName);
+            (Type, string, Type) key = (type, methodName, value == null ? null : value.GetType());
             MethodInfo found;
             if (methods.TryGetValue(key, out found))
             {
