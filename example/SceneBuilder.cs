@@ -261,7 +261,7 @@ public static class SceneBuilder
         Properties[] effects = { Props(AnimalType.Dog, 2, 0, 0, 1, 0), Props(AnimalType.Dog, 0, 0, 1, 0, 1),
             Props(AnimalType.All, 0, 2, 0, 0, 1), Props(AnimalType.All, 0, 0, 0, 0, 0), Props(AnimalType.Dog, 1, 0, 0, 3, 0),
             Props(AnimalType.Dog, 0, 3, 0, 1, 0), Props(AnimalType.Dog, -1, 0, 3, 2, 0), Props(AnimalType.Cat, 2, 0, 0, 1, 0),
-            Props(AnimalType.Cat, 0, 0, 1, 0, 1), Props(AnimalType.Cat, 0, 3, 0, 1, 0), Props(AnimalType.Dog, -1, 0, 5, 3, 0),
+            Props(AnimalType.Cat, 0, 0, 1, 0, 1), Props(AnimalType.Cat, 0, 3, 0, 1, 0), Props(AnimalType.Foal, -1, 0, 5, 3, 0),
             Props(AnimalType.Foal, 2, 0, 0, 1, 0) };
         for (int i = 0; i < names.Length; i++)
         {
