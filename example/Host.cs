@@ -186,6 +186,12 @@ public static class Host
                 screen.AppendLine("  " + text.name + ": " + text.text.Replace("\n", "\n    "));
             }
         }
+        foreach (Animal animal in Game.GetAnimalFactory().animals)
+        {
+            TargetFollower follower = animal.GetFollower();
+            string target = follower.target != null ? follower.target.name : "nothing";
+            screen.AppendLine("  " + animal.name + (follower.IsAtTarget() ? " at " : " walking to ") + target);
+        }
         foreach (Item item in Inventory.GetItems())
         {
             if (item.GetItemState() == ItemState.InventoryItem && item.slot != -1)

@@ -219,7 +219,7 @@ public static class SceneBuilder
         return variation;
     }
 
-    internal static Properties Props(AnimalType type, int weight, int furcare, int activity, int attitude, int health)
+    public static Properties Props(AnimalType type, int weight, int furcare, int activity, int attitude, int health)
     {
         Properties p = new Properties();
         p.animalType = type;

@@ -42,6 +42,18 @@ public abstract class SceneTest : IDisposable
         Host.Click("ContinueButton");
     }
 
+    /// <summary>
+    /// Runs frames until the condition holds, for at most that many seconds.
+    /// </summary>
+    protected static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (int frame = 0; frame < seconds / Host.FrameSeconds && !condition(); frame++)
+        {
+            Host.Frames(1);
+        }
+        return condition();
+    }
+
     protected static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<UITextField>().text;
