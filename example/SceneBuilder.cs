@@ -6,7 +6,7 @@ using UnityEngine;
 /// Builds in code the objects the game's Unity scene would hold, and registers the prefabs that
 /// Resources.Load finds. World: x/y plane seen from z = -10 (the overview shows y -10..10);
 /// enclosures at x -8 (dog), 0 (cat) and 8 (foal, premium), the shelf above them, the outdoor
-/// area below. UI: positions in pixels of a 1024x768 screen, y up.
+/// area below them (above the inventory bar). UI: positions in pixels of a 1024x768 screen, y up.
 /// </summary>
 public static class SceneBuilder
 {
@@ -91,9 +91,9 @@ public static class SceneBuilder
 
     private static AnimalFactory BuildAnimals(GameObject world)
     {
-        GameObject outdoor = Obj("OutdoorArea", world.transform, new Vector3(0, -8, 0));
+        GameObject outdoor = Obj("OutdoorArea", world.transform, new Vector3(0, -6, 0));
         OutdoorArea area = Add<OutdoorArea>(outdoor);
-        Box(outdoor, new Vector3(26, 3, 1), Vector3.zero);
+        Box(outdoor, new Vector3(26, 2, 1), Vector3.zero);
         Add<DropZone>(outdoor).dropZoneType = DropZoneType.Custom;
 
         GameObject factoryObject = Obj("AnimalFactory", null, Vector3.zero);
@@ -153,9 +153,9 @@ public static class SceneBuilder
         if (area != null)
         {
             Target(targets, AnimalTargetType.Door, id++, new Vector3(0, -3, 0), false, true);
-            AnimalTarget outdoorTarget = Target(targets, AnimalTargetType.Outdoor, id++, new Vector3(0, -8, 0), false, false);
-            GameObject range = Obj("OutdoorRange", go.transform, new Vector3(x, -8, 0));
-            outdoorTarget.outdoorRange = Box(range, new Vector3(4, 2, 1), Vector3.zero);
+            AnimalTarget outdoorTarget = Target(targets, AnimalTargetType.Outdoor, id++, new Vector3(0, -6, 0), false, false);
+            GameObject range = Obj("OutdoorRange", go.transform, new Vector3(x, -6, 0));
+            outdoorTarget.outdoorRange = Box(range, new Vector3(4, 1, 1), Vector3.zero);
             outdoorTarget.outdoorRange.enabled = false;
             GameObject door = Obj("Door" + name, go.transform, new Vector3(x, -3, -0.8f));
             Add<Door>(door);
@@ -392,7 +392,7 @@ public static class SceneBuilder
         menu.inventory = inventory;
         Button("InventoryButton", ig, new Vector2(10, 130), "BUTTON_INVENTORY", inventory, "ToggleHide");
 
-        GameObject cheats = Obj("CheatButtons", ig, Vector3.zero);
+        GameObject cheats = Obj("CheatButtons", ui.transform, Vector3.zero);
         CheatButtonsSwitch cheatSwitch = Add<CheatButtonsSwitch>(cheats);
         GameObject factory = GameObject.Find("AnimalFactory");
         cheatSwitch.cheatButtonAnimals = Button("CheatAnimalButton", cheats.transform, new Vector2(880, 300), null, factory, "OnCheatAnimal").gameObject;
@@ -710,7 +710,7 @@ public static class SceneBuilder
     {
         GameObject go = Obj("MinigamePlayOutdoor", null, Vector3.zero);
         DogPlayMinigame game = Add<DogPlayMinigame>(go);
-        GameObject ball = Obj("Ball", go.transform, new Vector3(0, -8, 0));
+        GameObject ball = Obj("Ball", go.transform, new Vector3(0, -6, 0));
         game.ball = Add<AnimalTarget>(ball);
         game.ball.type = AnimalTargetType.Play;
         Add<MeshFilter>(ball);
@@ -726,9 +726,9 @@ public static class SceneBuilder
 
     private static CameraTarget PlayCamera(GameObject parent, string name, float x)
     {
-        GameObject go = Obj(name, parent.transform, new Vector3(x, -8, 0));
+        GameObject go = Obj(name, parent.transform, new Vector3(x, -6, 0));
         CameraTarget target = Add<CameraTarget>(go);
-        target.targetCamera = ViewCamera(name + "View", go.transform, new Vector3(x, -8, -10), 4f);
+        target.targetCamera = ViewCamera(name + "View", go.transform, new Vector3(x, -6, -10), 4f);
         return target;
     }
 
