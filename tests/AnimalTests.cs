@@ -4,11 +4,6 @@ using Xunit;
 
 public class AnimalTests : SceneTest
 {
-    private static Animal Bello()
-    {
-        return Game.GetAnimalFactory().animals[0];
-    }
-
     private static AnimalTargetType TargetOf(Animal animal)
     {
         return ((AnimalTarget)animal.GetFollower().target).type;

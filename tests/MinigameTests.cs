@@ -3,11 +3,6 @@ using Xunit;
 
 public class MinigameTests : SceneTest
 {
-    private static Animal Bello()
-    {
-        return Game.GetAnimalFactory().animals[0];
-    }
-
     private static bool IsShown(string name)
     {
         return GameObject.Find(name) != null;

@@ -59,6 +59,11 @@ public abstract class SceneTest : IDisposable
         return GameObject.Find(name).GetComponent<UITextField>().text;
     }
 
+    protected static Animal Bello()
+    {
+        return Game.GetAnimalFactory().animals[0];
+    }
+
     protected static Item ItemNamed(string name)
     {
         return Inventory.GetItems().Find(item => item.name == name + "Icon");
