@@ -48,12 +48,30 @@ public static class Host
     }
 
     /// <summary>
+    /// The active object of that name; "NAME#N" is the N-th of a name that several share (list
+    /// rows).
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        string[] parts = name.Split('#');
+        int index = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            if (t.name == parts[0] && --index == 0)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Runs a frame first, so that what the last command opened is laid out.
     /// </summary>
     private static GameObject Named(string name)
     {
         Frames(1);
-        GameObject go = GameObject.Find(name);
+        GameObject go = Find(name);
         if (go == null)
         {
             Console.WriteLine("no active object named " + name);

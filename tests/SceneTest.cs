@@ -56,7 +56,7 @@ public abstract class SceneTest : IDisposable
 
     protected static string Text(string name)
     {
-        return GameObject.Find(name).GetComponent<UITextField>().text;
+        return Host.Find(name).GetComponent<UITextField>().text;
     }
 
     protected static Animal Bello()
