@@ -164,15 +164,21 @@ public static class Host
         return true;
     }
 
+    /// <summary>
+    /// Sets the text of the named text field, shown or not (the cheat buttons start hidden).
+    /// </summary>
     public static bool Type(string name, string text)
     {
-        GameObject go = Named(name);
-        UITextField field = go != null ? go.GetComponent<UITextField>() : null;
-        if (field != null)
+        foreach (UITextField field in Resources.FindObjectsOfTypeAll(typeof(UITextField)))
         {
-            field.SetText(text);
+            if (field.name == name)
+            {
+                field.SetText(text);
+                return true;
+            }
         }
-        return field != null;
+        Console.WriteLine("no text field named " + name);
+        return false;
     }
 
     public static void Key(KeyCode key)

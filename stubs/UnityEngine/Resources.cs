@@ -34,6 +34,19 @@ namespace UnityEngine
             return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }
 
+        /// <summary>
+        /// The scene's objects of the type, inactive ones included.
+        /// </summary>
+        public static Object[] FindObjectsOfTypeAll(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                found.AddRange(go.GetComponents(type));
+            }
+            return found.ToArray();
+        }
+
         private static Object LoadTextFile(string path)
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
