@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animation: clips by name and which one plays; nothing moves.
+// Stand-in for Unity's Animation: clips by name and their play positions; nothing moves.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        private AnimationState playing;
 
         public AnimationState this[string name]
         {
@@ -16,11 +15,6 @@ namespace UnityEngine
                 AnimationState state;
                 return states.TryGetValue(name, out state) ? state : null;
             }
-        }
-
-        public bool isPlaying
-        {
-            get { return playing != null; }
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -32,21 +26,27 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            playing = this[animation];
-            if (playing != null)
+            AnimationState state = this[animation];
+            if (state != null)
             {
-                playing.time = 0f;
+                state.time = 0f;
             }
-            return playing != null;
+            return state != null;
         }
 
         public void Sample()
         {
         }
 
+        /// <summary>
+        /// Stops and rewinds every clip.
+        /// </summary>
         public void Stop()
         {
-            playing = null;
+            foreach (AnimationState state in states.Values)
+            {
+                state.time = 0f;
+            }
         }
 
         public IEnumerator GetEnumerator()
