@@ -115,10 +115,6 @@ public class CameraControl : MonoBehaviour {
 		Camera view = _target.targetCamera;
 		Vector3 position = view != null ? view.transform.position : _target.transform.position;
 		float size = view != null ? view.orthographicSize : cam.orthographicSize;
-		if (_t >= 1f) {
-			fadeFromPosition = position;
-			fadeFromSize = size;
-		}
 		transform.position = Vector3.Lerp(fadeFromPosition, position, _t);
 		cam.orthographicSize = fadeFromSize + (size - fadeFromSize) * _t;
 	}
