@@ -109,25 +109,12 @@ public static class Host
         }
         Vector2 from = ScreenPoint(go);
         Vector2 to = ScreenPoint(target);
-        Engine.SetMousePosition(from);
-        Frames(1);
-        FingerGestures.RaiseFingerDown(from);
-        Frames(1);
-        FingerGestures.RaiseDragBegin(from, from);
-        Vector2 last = from;
-        for (int i = 1; i <= 6; i++)
+        Vector2[] path = new Vector2[7];
+        for (int i = 0; i < path.Length; i++)
         {
-            Vector2 point = Vector2.Lerp(from, to, i / 6f);
-            Engine.SetMousePosition(point);
-            Frames(1);
-            FingerGestures.RaiseDragMove(point, point - last);
-            last = point;
+            path[i] = Vector2.Lerp(from, to, i / 6f);
         }
-        Frames(1);
-        FingerGestures.RaiseDragEnd(to);
-        Frames(1);
-        FingerGestures.RaiseFingerUp(to, 1f);
-        Frames(1);
+        Gesture(path);
         return true;
     }
 
@@ -142,26 +129,38 @@ public static class Host
             return false;
         }
         Vector2 center = ScreenPoint(go);
-        Vector2 last = center + new Vector2(-100, 0);
+        Vector2[] path = new Vector2[moves + 1];
+        for (int i = 0; i < path.Length; i++)
+        {
+            path[i] = center + new Vector2(i % 2 == 0 ? -100 : 100, 0);
+        }
+        Gesture(path);
+        return true;
+    }
+
+    /// <summary>
+    /// A finger goes down on the first point, drags through the others a frame each and lifts.
+    /// </summary>
+    private static void Gesture(Vector2[] path)
+    {
+        Vector2 last = path[0];
         Engine.SetMousePosition(last);
         Frames(1);
         FingerGestures.RaiseFingerDown(last);
         Frames(1);
         FingerGestures.RaiseDragBegin(last, last);
         Frames(1);
-        for (int i = 0; i < moves; i++)
+        for (int i = 1; i < path.Length; i++)
         {
-            Vector2 point = center + new Vector2(i % 2 == 0 ? 100 : -100, 0);
-            Engine.SetMousePosition(point);
+            Engine.SetMousePosition(path[i]);
             Frames(1);
-            FingerGestures.RaiseDragMove(point, point - last);
-            last = point;
+            FingerGestures.RaiseDragMove(path[i], path[i] - last);
+            last = path[i];
         }
         FingerGestures.RaiseDragEnd(last);
         Frames(1);
         FingerGestures.RaiseFingerUp(last, 1f);
         Frames(1);
-        return true;
     }
 
     /// <summary>
