@@ -11,8 +11,9 @@ public static class QuestChain
         GameObject go = SceneBuilder.Obj("QuestHandler", null, Vector3.zero);
         QuestHandler handler = SceneBuilder.Add<QuestHandler>(go);
 
-        // 0: the first dog arrives and is fed
+        // 0: the first dog arrives and is fed, a while after the game starts
         GameObject q = Quest(go, 0);
+        q.GetComponent<Quest>().startDelay = 0.3f;
         ActionCreateExplicitAnimal bello = Action<ActionCreateExplicitAnimal>(q, QuestExecutionType.OnQuestStart);
         bello.animalPrefab = ((GameObject)Resources.Load("animalPrefabs/Bello")).GetComponent<AnimalVariation>();
         EnableItems(q, AnimalType.Dog, AnimalTargetType.Food);

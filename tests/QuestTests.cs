@@ -36,7 +36,7 @@ public class QuestTests : SceneTest
         Assert.Null(OpenPopup());
         Assert.Equal(QuestState.None, Active().state);
 
-        Host.Wait(5);
+        Host.Wait(14);
         Assert.Equal(QuestState.Starting, Active().state);
         Assert.Equal(LocaManager.GetString("Q0_START"), Text("Message"));
         Host.Click("ContinueButton");

@@ -38,7 +38,7 @@ public abstract class SceneTest : IDisposable
     protected static void StartFirstQuest()
     {
         StartNewGame();
-        Host.Wait(6);
+        Host.Wait(14);
         Host.Click("ContinueButton");
     }
 

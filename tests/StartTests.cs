@@ -13,8 +13,8 @@ public class StartTests : SceneTest
         Assert.Null(OpenPopup());
         Assert.NotNull(GameObject.Find("HomeButton"));
         Assert.Equal("Day 1", Text("DayText"));
-        Host.Wait(2);
-        Assert.Equal("08:02", Text("TimeText"));
+        Host.Wait(10);
+        Assert.Equal("08:13", Text("TimeText"));
         Assert.Null(OpenPopup());
 
         Host.Wait(4);
