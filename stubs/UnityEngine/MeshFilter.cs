@@ -1,5 +1,5 @@
 // Stand-in for Unity's MeshFilter: reading mesh gives the object its own copy, named
-// "<name> Instance", as in Unity.
+// "<name> Instance", or a new empty mesh, as in Unity.
 namespace UnityEngine
 {
     public class MeshFilter : Component
@@ -11,10 +11,10 @@ namespace UnityEngine
         {
             get
             {
-                if (instance == null && sharedMesh != null)
+                if (instance == null)
                 {
                     instance = new Mesh();
-                    instance.name = sharedMesh.name + " Instance";
+                    instance.name = sharedMesh != null ? sharedMesh.name + " Instance" : string.Empty;
                 }
                 return instance;
             }
