@@ -52,31 +52,31 @@ public static class QuestChain
         EnableItems(q, AnimalType.Dog, AnimalTargetType.Play);
         SceneBuilder.Add<ConditionHasPlayed>(q);
 
-        // 5: ending days; a cat arrives at each day end and must be inspected
+        // 5: the day can be ended now, and is
         q = Quest(go, 5);
         Action<ActionEnableDayEnd>(q, QuestExecutionType.OnQuestStart);
+        SceneBuilder.Add<ConditionClickDayEnd>(q);
+
+        // 6: a cat arrives at each day end and must be inspected
+        q = Quest(go, 6);
         Action<ActionEnableInspection>(q, QuestExecutionType.OnQuestStart);
         Action<ActionCreateAnimal>(q, QuestExecutionType.OnEveryDayEnd).animalType = AnimalType.Cat;
         SceneBuilder.Add<ConditionCheckedAllAnimals>(q).types = new AnimalType[] { AnimalType.Cat };
         SceneBuilder.Add<ConditionHealedAllAnimals>(q).types = new AnimalType[] { AnimalType.Cat };
 
-        // 6: visitors; the first one is the child who wants a cat
-        q = Quest(go, 6);
+        // 7: visitors; the first one is the child who wants a cat
+        q = Quest(go, 7);
         Action<ActionEnableNpcs>(q, QuestExecutionType.OnQuestStart);
         Action<ActionEnableAllItems>(q, QuestExecutionType.OnQuestStart).animalTypes = new AnimalType[] { AnimalType.Cat };
         Action<ActionSetSpecialNpc>(q, QuestExecutionType.OnQuestStart).npcId = 1;
         SceneBuilder.Add<ConditionSentToNpc>(q);
 
-        // 7: free enclosures fill up; a decoration is bought
-        q = Quest(go, 7);
+        // 8: free enclosures fill up; a decoration is bought
+        q = Quest(go, 8);
         ActionCreateRandomAnimals random = Action<ActionCreateRandomAnimals>(q, QuestExecutionType.OnQuestStart);
         random.animalTypes = new AnimalType[] { AnimalType.Dog, AnimalType.Cat };
         random.likelihoodPerFreeBoxes = new float[] { 0f, 1f };
         SceneBuilder.Add<ConditionHasDecoration>(q);
-
-        // 8: one more day
-        q = Quest(go, 8);
-        SceneBuilder.Add<ConditionClickDayEnd>(q);
 
         // 9: the premium foals
         q = Quest(go, 9);

@@ -106,7 +106,7 @@ public class QuestTests : SceneTest
     {
         StartNewGame();
         QuestHandler handler = Game.GetQuestHandler();
-        for (int id = 0; id <= 6; id++)
+        for (int id = 0; id <= 7; id++)
         {
             Assert.Equal(id, Active().id);
             handler.skipCurrentQuest = true;
