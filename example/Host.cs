@@ -79,14 +79,13 @@ public static class Host
         return go;
     }
 
-    public static bool Click(string name)
+    public static void Click(string name)
     {
         GameObject go = Named(name);
         if (go != null)
         {
             Tap(ScreenPoint(go));
         }
-        return go != null;
     }
 
     public static void Tap(Vector2 point)
@@ -99,13 +98,13 @@ public static class Host
         Frames(1);
     }
 
-    public static bool Drag(string name, string targetName)
+    public static void Drag(string name, string targetName)
     {
         GameObject go = Named(name);
         GameObject target = Named(targetName);
         if (go == null || target == null)
         {
-            return false;
+            return;
         }
         Vector2 from = ScreenPoint(go);
         Vector2 to = ScreenPoint(target);
@@ -115,18 +114,17 @@ public static class Host
             path[i] = Vector2.Lerp(from, to, i / 6f);
         }
         Gesture(path);
-        return true;
     }
 
     /// <summary>
     /// Moves a finger back and forth across the object, 200 pixels a move.
     /// </summary>
-    public static bool Stroke(string name, int moves)
+    public static void Stroke(string name, int moves)
     {
         GameObject go = Named(name);
         if (go == null)
         {
-            return false;
+            return;
         }
         Vector2 center = ScreenPoint(go);
         Vector2[] path = new Vector2[moves + 1];
@@ -135,7 +133,6 @@ public static class Host
             path[i] = center + new Vector2(i % 2 == 0 ? -100 : 100, 0);
         }
         Gesture(path);
-        return true;
     }
 
     /// <summary>
@@ -166,18 +163,17 @@ public static class Host
     /// <summary>
     /// Sets the text of the named text field, shown or not (the cheat buttons start hidden).
     /// </summary>
-    public static bool Type(string name, string text)
+    public static void Type(string name, string text)
     {
         foreach (UITextField field in Resources.FindObjectsOfTypeAll(typeof(UITextField)))
         {
             if (field.name == name)
             {
                 field.SetText(text);
-                return true;
+                return;
             }
         }
         Console.WriteLine("no text field named " + name);
-        return false;
     }
 
     public static void Key(KeyCode key)

@@ -41,13 +41,33 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                return argument != null && (Host.Click(argument) || true);
+                if (argument == null)
+                {
+                    return false;
+                }
+                Host.Click(argument);
+                return true;
             case "drag":
-                return rest != null && (Host.Drag(argument, rest) || true);
+                if (rest == null)
+                {
+                    return false;
+                }
+                Host.Drag(argument, rest);
+                return true;
             case "stroke":
-                return int.TryParse(rest, out moves) && (Host.Stroke(argument, moves) || true);
+                if (!int.TryParse(rest, out moves))
+                {
+                    return false;
+                }
+                Host.Stroke(argument, moves);
+                return true;
             case "type":
-                return rest != null && (Host.Type(argument, rest) || true);
+                if (rest == null)
+                {
+                    return false;
+                }
+                Host.Type(argument, rest);
+                return true;
             case "key":
                 if (!Enum.TryParse(argument, out key))
                 {
