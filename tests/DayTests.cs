@@ -4,12 +4,6 @@ using Xunit;
 
 public class DayTests : SceneTest
 {
-    private static void SetHoursSinceStart(float hours)
-    {
-        Game.GetDayCycle().accumulatedMs = hours * 3600f * 1000f;
-        Host.Frames(1);
-    }
-
     [Fact]
     public void TheClockRunsFromTheDayStartBlinksLateAndStopsAtTheDayEnd()
     {

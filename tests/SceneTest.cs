@@ -54,6 +54,31 @@ public abstract class SceneTest : IDisposable
         return condition();
     }
 
+    protected static void SetHoursSinceStart(float hours)
+    {
+        Game.GetDayCycle().accumulatedMs = hours * 3600f * 1000f;
+        Host.Frames(1);
+    }
+
+    /// <summary>
+    /// What the action prints.
+    /// </summary>
+    protected static string Captured(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected static string Text(string name)
     {
         return Host.Find(name).GetComponent<UITextField>().text;

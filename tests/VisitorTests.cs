@@ -1,17 +1,9 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class VisitorTests : SceneTest
 {
-    private static void SetHoursSinceStart(float hours)
-    {
-        DayCycle cycle = Game.GetDayCycle();
-        cycle.accumulatedMs = hours * 3600f * 1000f;
-        Host.Frames(1);
-    }
-
     /// <summary>
     /// Visitors are on and the given visitor is next; a well kept cat waits in its enclosure.
     /// </summary>
@@ -157,21 +149,14 @@ public class VisitorTests : SceneTest
     public void PausingSchedulesANotificationForAWaitingVisitorAndAnUnboughtPremiumAnimal()
     {
         StartWithVisitor(0);
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
+        string log = Captured(() =>
         {
             Host.Pause(true);
             Game.GetDayCycle().RemoveNpc();
             GameObject.Find("ItemStore").GetComponent<ItemStore>().GiveProductForTest("petcare.foals", 1);
             Host.Pause(true);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        string[] scheduled = Array.FindAll(output.ToString().Split('\n'), line => line.StartsWith("local notification"));
+        });
+        string[] scheduled = Array.FindAll(log.Split('\n'), line => line.StartsWith("local notification"));
         Assert.Equal(2, scheduled.Length);
         Assert.EndsWith(": A visitor is waiting for you!", scheduled[0].TrimEnd());
         Assert.EndsWith(": Have you met the foals yet?", scheduled[1].TrimEnd());

@@ -164,12 +164,7 @@ namespace UnityEngine
         {
             List<Component> found = new List<Component>();
             CollectInto(found, type, children, includeInactive);
-            Array result = Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), found.Count);
-            for (int i = 0; i < found.Count; i++)
-            {
-                result.SetValue(found[i], i);
-            }
-            return (Component[])result;
+            return (Component[])TypedArray(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), found);
         }
 
         private void CollectInto(List<Component> found, Type type, bool children, bool includeInactive)

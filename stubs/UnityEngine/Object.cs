@@ -91,12 +91,20 @@ namespace UnityEngine
                     }
                 }
             }
-            Array result = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++)
+            return (Object[])TypedArray(type, found);
+        }
+
+        /// <summary>
+        /// An array of the type asked for, as Unity returns, so that callers may cast it.
+        /// </summary>
+        internal static Array TypedArray<T>(Type type, List<T> items)
+        {
+            Array result = Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < items.Count; i++)
             {
-                result.SetValue(found[i], i);
+                result.SetValue(items[i], i);
             }
-            return (Object[])result;
+            return result;
         }
     }
 }
