@@ -63,6 +63,7 @@ public class StartTests : SceneTest
 
         Assert.Equal(PopupType.MainMenu, OpenPopup());
         Assert.False(Game.GetMenuController().isIngame);
+        Assert.Equal("MenuCamera", CameraControl.GetInstance().currentTarget.name);
         Assert.Contains("<stars>5</stars>", File.ReadAllText(SaveGameManager.GetPath("petworld1.sav")));
     }
 

@@ -64,10 +64,12 @@ public class CameraControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Back to the overview at once.
+	/// Ends a running fade to a fixed view (the menu's) there; else back to the overview at once.
 	/// </summary>
 	public void ResetMoveTarget() {
-		Overview();
+		if (nextTarget == null || nextTarget.GetComponent<FixedCamera>() == null) {
+			Overview();
+		}
 		UseTempTargetNow();
 	}
 
