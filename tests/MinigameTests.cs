@@ -88,6 +88,7 @@ public class MinigameTests : SceneTest
         Assert.Equal(attitude + 2, Bello().props.properties.attitude);
         Assert.True(Game.GetSaveData().achievementData.totalStrokeDistance >= 4f);
         Assert.False(Bello().props.gotBrushedToday);
+        Assert.True(IsShown("DogFoodModel"));
     }
 
     [Fact]

@@ -283,6 +283,7 @@ public class StrokeMinigame : MonoBehaviour, IFocusHandler
         gameActive = false;
         ClickBehaviorZoomTo.isEnabled = true;
         SwipeBehaviorZoomTo.isEnabled = true;
+        Inventory.SetActive(true);
 
         if (strokeEffect != null)
         {
