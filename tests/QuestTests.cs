@@ -139,7 +139,8 @@ public class QuestTests : SceneTest
         ActionCreateRandomAnimals random = Part<ActionCreateRandomAnimals>();
         List<Animal> animals = Game.GetAnimalFactory().animals;
 
-        random.likelihoodPerFreeBoxes = new float[] { 0f, 0f };
+        // an index past the array's end counts as 0
+        random.likelihoodPerFreeBoxes = new float[] { 0f };
         random.Execute();
         Assert.Single(animals);
 

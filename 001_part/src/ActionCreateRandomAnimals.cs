@@ -85,12 +85,11 @@ public class ActionCreateRandomAnimals : QuestAction
 		//we can have any number of new animals from 0 up to number of free boxes. use likelihood curve to determine result
 		int freeBoxes = _freeBoxes;
 		// The loop runs freeBoxes+1 times and tests likelihoodPerFreeBoxes from index freeBoxes
-		// down to 0. Each pass that succeeds adds one animal, so the array needs at least
-		// freeBoxes+1 entries. Example: 2 free boxes with [0.0, 0.5, 1.0] test 1.0, then 0.5, then
-		// 0.0.
+		// down to 0. Each pass that succeeds adds one animal; an index past the array's end counts
+		// as 0. Example: 2 free boxes with [0.0, 0.5, 1.0] test 1.0, then 0.5, then 0.0.
 		for(int j=0; j<=_freeBoxes; ++j) {
 			//find how likely we should have this number of animals:
-			float existanceLikeliness = likelihoodPerFreeBoxes[ freeBoxes ];
+			float existanceLikeliness = freeBoxes < likelihoodPerFreeBoxes.Length ? likelihoodPerFreeBoxes[ freeBoxes ] : 0f;
 
 			//create between 0..freeBoxes animals
 			float v = UnityEngine.Random.Range(0f, 1f);
