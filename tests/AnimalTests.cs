@@ -145,6 +145,13 @@ public class AnimalTests : SceneTest
         Assert.Equal(AnimalTargetType.Pose, TargetOf(Bello()));
         Host.Click("0_Bello");
         Assert.Equal(AnimalTargetType.Touched, TargetOf(Bello()));
+
+        // an animal without a target refuses the treat and the touch
+        AnimalDropHandler handler = Bello().GetComponent<AnimalDropHandler>();
+        Bello().GetFollower().target = null;
+        handler.OnItemDropped(ItemNamed("DogTreat"));
+        handler.OnUserClick();
+        Assert.Null(Bello().GetFollower().target);
     }
 
     [Fact]

@@ -36,9 +36,8 @@ public class AnimalDropHandler : MonoBehaviour,
 			}
 			
 			AnimalTarget curTarget = (AnimalTarget)animal.GetFollower().target;
-			AnimalTargetType curTType = curTarget.type;
 			bool poseOrSpecialFood = curTarget != null && 
-				(curTType == AnimalTargetType.Pose || curTType == AnimalTargetType.SpecialFood);
+				(curTarget.type == AnimalTargetType.Pose || curTarget.type == AnimalTargetType.SpecialFood);
 			if (! poseOrSpecialFood || ! animal.GetFollower().IsAtTarget())
 			{
 				print("leckerli can only be used when the animal is on the pose target");
@@ -75,7 +74,7 @@ public class AnimalDropHandler : MonoBehaviour,
 	{
 		Debug.Log("clicked animal");
 		AnimalTarget currentTarget = (AnimalTarget)animal.GetFollower().target;
-		if (currentTarget.type != AnimalTargetType.Pose)
+		if (currentTarget == null || currentTarget.type != AnimalTargetType.Pose)
 		{
 			Debug.LogWarning("touching the animal is only allowed on pose target");
 			return;
