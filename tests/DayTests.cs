@@ -15,6 +15,11 @@ public class DayTests : SceneTest
         Host.Wait(3);
         Assert.Equal("08:34", time.text);
         Assert.False(blink.blinking);
+        // at double speed the game time runs twice as fast, from the second frame on
+        Game.GetDayCycle().timeScale = 2;
+        Host.Wait(3);
+        Game.GetDayCycle().timeScale = 1;
+        Assert.Equal("08:41", time.text);
 
         SetHoursSinceStart(1.99f);
         Assert.Equal("09:59", time.text);

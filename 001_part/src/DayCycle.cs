@@ -89,7 +89,7 @@ public class DayCycle : MonoBehaviour {
         float dayMultiplier = ticksPerDay / dayLength
             / (24f / (dayEndTime - dayStartTime));
 
-        float deltaMs = dayMultiplier * Time.deltaTime * 1000 * Time.timeScale;
+        float deltaMs = dayMultiplier * Time.deltaTime * 1000;
         accumulatedMs += deltaMs;
     }
 
