@@ -189,7 +189,7 @@ public static class Host
     }
 
     /// <summary>
-    /// The open popup, the camera's target, every text shown and every bar shown.
+    /// The open popup, the camera's target, every text shown, the inventory bar and every bar shown.
     /// </summary>
     public static string Screen()
     {
@@ -210,6 +210,10 @@ public static class Host
             TargetFollower follower = animal.GetFollower();
             string target = follower.target != null ? follower.target.name : "nothing";
             screen.AppendLine("  " + animal.name + (follower.IsAtTarget() ? " at " : " walking to ") + target);
+        }
+        if (Inventory.GetInstance().gameObject.activeInHierarchy)
+        {
+            screen.AppendLine("  inventory bar " + (Inventory.GetInstance().GetComponent<UIElement>().position.y < 0 ? "hidden" : "shown"));
         }
         foreach (Item item in Inventory.GetItems())
         {

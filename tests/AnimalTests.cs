@@ -95,6 +95,12 @@ public class AnimalTests : SceneTest
     public void ItemsGoFromTheShelfIntoTheInventoryAndOntoTheFocusedEnclosure()
     {
         StartFirstQuest();
+        // at the overview the inventory bar is hidden, and its button shows it
+        UIElement bar = Inventory.GetInstance().GetComponent<UIElement>();
+        Assert.True(bar.position.y < 0);
+        Host.Click("InventoryButton");
+        Host.Wait(1);
+        Assert.Equal(10f, bar.position.y);
         AnimalFactory factory = Game.GetAnimalFactory();
         factory.OnCheatItems(null);
         ZoomTo("Shelf");
@@ -167,6 +173,7 @@ public class AnimalTests : SceneTest
         }
 
         // no focus: the box is not zoomed to
+        Host.Click("InventoryButton");
         Host.Drag("DogFoodIcon", "BoxDog");
         Assert.Equal(0, dogBox.GetTargetByType(AnimalTargetType.Food).fill);
 

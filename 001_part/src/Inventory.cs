@@ -17,7 +17,7 @@ public class Inventory : MonoBehaviour
 
 	//autohide vars
 	CameraTarget menuCam;
-	bool open; //needed because of 'animation missing' error (hide/show has to alter this state first)
+	bool open = true; //needed because of 'animation missing' error (hide/show has to alter this state first)
 	private UIElement bg;
 	private float lastOverviewFactor;
 

@@ -19,6 +19,7 @@ public class UIAnimation : MonoBehaviour {
 	public void Awake() {
 		element = GetComponent<UIElement>();
 		shownPosition = element.position;
+		to = shownPosition;
 	}
 
 	public void Show() {
@@ -30,11 +31,11 @@ public class UIAnimation : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Back to the laid-out position at once.
+	/// Stops at once where the last Show or Hide sends it (the laid-out position before any).
 	/// </summary>
 	public void Reset() {
 		moving = false;
-		element.position = shownPosition;
+		element.position = to;
 	}
 
 	/// <summary>
