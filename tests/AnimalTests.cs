@@ -205,6 +205,7 @@ public class AnimalTests : SceneTest
         ZoomTo("Shelf");
         Host.Drag("DogBallModel", "Inventory");
         Assert.Equal(ItemState.ShelfItem, ItemNamed("DogBall").GetItemState());
+        Assert.Null(GameObject.Find("DogBallLabel"));
         Host.Click("SwipeUpButton");
         ZoomTo("BoxDog");
         Host.Drag("SpongeIcon", "BoxDog");

@@ -167,11 +167,11 @@ public class Item : MonoBehaviour, IFocusHandler, ILateUIUpdate {
         if (_state == itemState) {
             return;
         }
-        // A full inventory turns the request into ShelfItem, and the method returns early. That
-        // path skips the parent-renderer and text updates below.
+        // A full inventory turns the request into ShelfItem, with the parent-renderer and text
+        // updates below.
         if (_state == ItemState.InventoryItem) {
             if (Inventory.IsFull()) {
-                itemState = ItemState.ShelfItem;
+                SetItemState(ItemState.ShelfItem);
                 return;
             }
             slot = Inventory.GetFirstFreeSlot();
