@@ -133,6 +133,19 @@ public class QuestTests : SceneTest
     }
 
     [Fact]
+    public void TheLastQuestsDelayedFinishShowsOnce()
+    {
+        StartFirstQuest();
+        Game.GetQuestHandler().SetQuestActive(10, QuestState.InProgress);
+        Active().finishedDelay = 0.05f;
+        Host.Wait(3);
+        Assert.Equal(LocaManager.GetString("Q10_FINISHED"), Text("Message"));
+        Host.Click("ContinueButton");
+        Host.Frames(2);
+        Assert.Null(OpenPopup());
+    }
+
+    [Fact]
     public void RandomAnimalsFillFreeBoxesOfAllowedTypesByTheirLikelihoods()
     {
         StartFirstQuest();

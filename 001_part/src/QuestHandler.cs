@@ -249,7 +249,8 @@ public class QuestHandler : MonoBehaviour {
 				break;
 
 			// SetQuestActive with state None schedules the next quest's startDelay. If nextId is
-			// unknown, activeQuest stays the finished quest.
+			// unknown, activeQuest stays the finished quest, set back to None with nothing
+			// scheduled, so it is not finished again.
 			case QuestState.Finished:
 				//close "you did it!"
 				MenuController.ClosePopup();
@@ -260,6 +261,8 @@ public class QuestHandler : MonoBehaviour {
 				activeQuest.ExecuteActions(QuestExecutionType.OnQuestFinished);
 
 				//set next quest
+				questScheduled = false;
+				activeQuest.state = QuestState.None;
 				SetQuestActive(activeQuest.nextId, QuestState.None);
 				break;
 		}
