@@ -146,7 +146,8 @@ public class QuestHandler : MonoBehaviour {
 
 		//DEBUG
 		if(skipCurrentQuest) {
-			// The debug skip runs both action sets but no dialogs, and it forces the delay to 0.
+			// The debug skip runs both action sets once, shows no dialog and activates the next
+			// quest, which schedules its start delay.
 			Debug.LogWarning("skipping quest: "+activeQuest);
 			//this will only execute actions, not start/finish-dialog:
 			activeQuest.ExecuteActions(QuestExecutionType.OnQuestStart);
@@ -155,7 +156,7 @@ public class QuestHandler : MonoBehaviour {
 			nextQuestDelay = 0f;
 			activeQuest.state = QuestState.Finished;
 			
-			Continue();
+			SetQuestActive(activeQuest.nextId, QuestState.None);
 		}
 	}
 
