@@ -51,13 +51,13 @@ public class AnimalFactory : MonoBehaviour
     /// </summary>
     public Animal CreateAnimal(int _prefabId)
     {
-        if (_prefabId == -1 || _prefabId >= numAnimalVariations)
+        if (_prefabId < 0 || _prefabId >= numAnimalVariations)
         {
             Debug.LogError("cannot create animal, prefab id is out of range (looks like the prefab was not found or is not allowed by payment)");
             return null;
         }
-        // Only -1 and ids that are too large are rejected above, so an id missing from prefabIds
-        // returns null here and the next line then fails.
+        // Only negative ids and ids that are too large are rejected above, so an id missing from
+        // prefabIds returns null here and the next line then fails.
         AnimalVariation variation = GetPrefab(_prefabId);
 
         AnimalType type = variation.properties.animalType;
