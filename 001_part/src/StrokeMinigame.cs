@@ -174,12 +174,12 @@ public class StrokeMinigame : MonoBehaviour, IFocusHandler
                 // no item means we played with hands
                 animal.props.properties.Apply(nonItemStrokeProperties);
             }
-            // StopGame destroys this object and saves the game. The achievement distance below is
-            // added after that save, so it is only persisted by a later save.
-            MinigameManager.StopGame();
-
+            // The achievement distance is added before StopGame destroys this object and saves the
+            // game.
             SaveData saveData = Game.GetSaveData();
             saveData.achievementData.totalStrokeDistance += strokeDistance;
+
+            MinigameManager.StopGame();
         }
     }
 
@@ -288,7 +288,7 @@ public class StrokeMinigame : MonoBehaviour, IFocusHandler
         if (strokeEffect != null)
         {
             strokeEffect.enableEmission = false;
-            UnityEngine.Object.Destroy(strokeEffect);
+            UnityEngine.Object.Destroy(strokeEffect.gameObject);
             strokeEffect = null;
         }
         if (hasFocus)
