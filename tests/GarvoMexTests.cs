@@ -12,8 +12,8 @@ using Xunit;
 public class GarvoMexTests : IDisposable
 {
     private const string Xml =
-        "<language id=\"de\"><characterset>äöü</characterset>" +
-        "<menu><start>Start</start><quit>Beenden</quit></menu>" +
+        "<language id=\"de\"><!-- texts --><characterset>äöü</characterset><!-- menu -->" +
+        "<menu><!-- one --><start>Start</start><!-- two --><quit>Beenden</quit></menu>" +
         "<game><day>Tag</day></game></language>";
 
     [Fact]

@@ -22,9 +22,12 @@ namespace GarvoMex
             entries.Clear();
             foreach (XmlNode node in xmlNode)
             {
-                // Add throws on a repeated child element name within one group, which aborts the
-                // whole load.
-                entries.Add(node.Name, node.InnerText);
+                // Comments are no entries. Add throws on a repeated child element name within one
+                // group, which aborts the whole load.
+                if (node.NodeType != XmlNodeType.Comment)
+                {
+                    entries.Add(node.Name, node.InnerText);
+                }
             }
         }
 

@@ -51,12 +51,12 @@ namespace GarvoMex
             foreach (XmlNode node in root.ChildNodes)
             {
                 // The characterset child is kept as text, not a group; a later one overwrites an
-                // earlier one.
+                // earlier one. Comments are no groups.
                 if (0 == node.Name.CompareTo("characterset"))
                 {
                     usedCharacters = node.InnerText;
                 }
-                else
+                else if (node.NodeType != XmlNodeType.Comment)
                 {
                     LocaGroup group = new LocaGroup(node.Name);
                     group.Load(node);
