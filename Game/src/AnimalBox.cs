@@ -245,16 +245,12 @@ public class AnimalBox : MonoBehaviour
 	
 	private bool IsAccessingDoorFromOutside(AnimalTarget _currentTarget, AnimalTarget _result)
 	{
-		bool p1 = _currentTarget.IsOutside();
-		bool p2 = _result.IsInside() || _result.IsDoor();
-		return p1 && p2;
+		return _currentTarget.IsOutside() && (_result.IsInside() || _result.IsDoor());
 	}
 	
 	private bool IsAccessingDoorFromInside(AnimalTarget _currentTarget, AnimalTarget _result)
 	{
-		bool p1 = _currentTarget.IsInside();
-		bool p2 = _result.IsOutside() || _result.IsDoor();
-		return p1 && p2;
+		return _currentTarget.IsInside() && (_result.IsOutside() || _result.IsDoor());
 	}
 	
 	public bool HasCameraFocus()

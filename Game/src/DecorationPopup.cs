@@ -13,7 +13,7 @@ public class DecorationPopup : AdScrollableList, IPurchasableListPopup
 	
 	protected void Start() 
 	{
-		SetTab((DecoTab)DecoTab.Decoration);
+		SetTab(DecoTab.Decoration);
 	}
 	
 	/// <summary>

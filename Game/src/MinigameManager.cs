@@ -52,16 +52,13 @@ public class MinigameManager : MonoBehaviour
             // The prefab must carry the component this case looks up. Otherwise GetComponent
             // returns null and the Setup call throws.
             case MinigameType.PlayOutdoor:
-                var g = activeGame.GetComponent<DogPlayMinigame>();
-                g.Setup(_item, _area);
+                activeGame.GetComponent<DogPlayMinigame>().Setup(_item, _area);
                 break;
             case MinigameType.Stroke:
-                var g2 = activeGame.GetComponent<StrokeMinigame>();
-                g2.Setup(_animal, _item);
+                activeGame.GetComponent<StrokeMinigame>().Setup(_animal, _item);
                 break;
             case MinigameType.Inspection:
-                var g3 = activeGame.GetComponent<InspectionMinigame>();
-                g3.Setup(_animal);
+                activeGame.GetComponent<InspectionMinigame>().Setup(_animal);
                 break;
             case MinigameType.NpcMatching:
                 // Npc matching is a normal menu item
