@@ -260,16 +260,16 @@ public class AnimalBox : MonoBehaviour
 		
 		// The box has focus when it is the current or next camera target, or when its stroke
 		// camera is used by either of them.
-		bool currentTarget = this.gameObject == curTarget.gameObject;
-		bool nextTargetN = nextTarget != null && this.gameObject == nextTarget.gameObject;
+		bool isCurrentTarget = this.gameObject == curTarget.gameObject;
+		bool isNextTarget = nextTarget != null && this.gameObject == nextTarget.gameObject;
 		
-		bool currentCamera = (strokeCamera == curTarget.targetCamera) 
+		bool usesStrokeCamera = (strokeCamera == curTarget.targetCamera) 
 			|| (nextTarget != null && strokeCamera == nextTarget.targetCamera);
 		// Without a stroke camera, the camera match is ignored, so a null targetCamera cannot
 		// match a null strokeCamera.
-		currentCamera = currentCamera && strokeCamera != null;
+		usesStrokeCamera = usesStrokeCamera && strokeCamera != null;
 		
-		return currentTarget || nextTargetN || currentCamera;
+		return isCurrentTarget || isNextTarget || usesStrokeCamera;
 	}
 	
 	public void SetCollidersEnabled(bool _enabled)

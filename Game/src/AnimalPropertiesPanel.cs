@@ -54,12 +54,12 @@ public class AnimalPropertiesPanel : MonoBehaviour {
 
         string headerIllness = LocaManager.GetString("PROPS_ILLNESS");
         string illnessName = LocaManager.GetString("ILLNESS_" + animal.props.illness.ToString());
-        int illness = animal.props.properties.health;
+        int health = animal.props.properties.health;
         // Health picks the text: 0 or 1 means not checked, maxValue means healed, and anything in
         // between shows the illness name with a progress note.
-        if (illness <= 1) {
+        if (health <= 1) {
             illnessText.SetLocalizedText("PROPS_ILLNESS_NOT_CHECKED");
-        } else if (illness == Properties.maxValue) {
+        } else if (health == Properties.maxValue) {
             illnessText.SetText(headerIllness + ": " + LocaManager.GetString("ILLNESS_Healed"));
         } else {
             string illnessMsg = LocaManager.GetString("PROPS_ILLNESS_PROGRESS");

@@ -173,13 +173,13 @@ public class AnimalTarget : TargetObject
     private void HandleItem(Item _item)
     {
         // a target can handle several amounts of items (only feeding bowls so far)
-        int maxWater = 1;
+        int maxFill = 1;
         if (type == AnimalTargetType.Food)
         {
-            maxWater = 3;
+            maxFill = 3;
         }
 
-        if (fill + 1 > maxWater)
+        if (fill + 1 > maxFill)
         {
             print("cannot drop item - maximum reached (" + fill + ")");
             SoundPlayer.Instance.Play(SoundPlayer.ESound.Decline);

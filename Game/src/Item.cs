@@ -89,18 +89,18 @@ public class Item : MonoBehaviour, IFocusHandler, ILateUIUpdate {
     /// </summary>
     private void UpdatePosition() {
         if (Is3DItem()) {
-            Vector3 l = Vector3.zero;
+            Vector3 position = Vector3.zero;
             if (itemState == ItemState.WorldItem) {
-                l = worldSpacePos;
+                position = worldSpacePos;
             } else if (itemState == ItemState.ShelfItem) {
-                l = shelfSpacePos;
+                position = shelfSpacePos;
             }
             if (!model.activeInHierarchy) {
                 Utils.SetActiveRecursively(model, true);
             }
             // Writing the position only when it changed avoids touching the transform every frame.
-            if (modelTrans.position != l) {
-                modelTrans.position = l;
+            if (modelTrans.position != position) {
+                modelTrans.position = position;
             }
             screenPos = Vector2.zero;
             gfx.enabled = false;

@@ -77,12 +77,12 @@ public class OutdoorArea : MonoBehaviour
                 }
             }
 
-            float _dist = Vector3.Distance(_pos, animal.transform.position);
+            float dist = Vector3.Distance(_pos, animal.transform.position);
             // Strict less-than keeps the first box in list order when two animals are exactly as
             // far away.
-            if (_dist < distance)
+            if (dist < distance)
             {
-                distance = _dist;
+                distance = dist;
                 closestAnimal = animal;
             }
         }
